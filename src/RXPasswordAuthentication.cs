@@ -49,7 +49,14 @@ namespace GarnoNia.Nirvana.Samples
             var key = Console.ReadKey(!showPassword);
             while (key.Key != ConsoleKey.Enter)
             {
-                password.AppendChar(key.KeyChar);
+                if (key.Key == ConsoleKey.Backspace && password.Length > 0)
+                {
+                    password.RemoveAt(password.Length - 1);
+                }
+                else if (!char.IsControl(key.KeyChar))
+                {
+                    password.AppendChar(key.KeyChar);
+                }
                 key = Console.ReadKey(!showPassword);
             }
             return password;
